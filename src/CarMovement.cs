@@ -152,7 +152,7 @@ public class CarMovement : MonoBehaviour {
 			tutorial=false;
 			}
 	}
-	void Destroy()
+	void OnDestroy()
 	{
 		UniRate.Instance.OnUserAttemptToRate -= OnUserAttemptToRate;
         UniRate.Instance.OnUserDeclinedToRate -= OnUserDeclinedToRate;
@@ -253,11 +253,11 @@ public class CarMovement : MonoBehaviour {
 		wheelFR.steerAngle = (float)(direksiyonaci/10);
 		wheelFL.steerAngle = (float)(direksiyonaci/10);
 		// Degrees to spin this frame: rpm / 60 × 360 × deltaTime, e.g. 120 rpm at 0.02 s gives
-		// 14.4 degrees. All four meshes use the front-left rpm.
+		// 14.4 degrees.
 		wheelFLtrans.Rotate(wheelFL.rpm/60*360*Time.deltaTime,0,0);
-		wheelFRtrans.Rotate(wheelFL.rpm/60*360*Time.deltaTime,0,0);
-		wheelRLtrans.Rotate(wheelFL.rpm/60*360*Time.deltaTime,0,0);
-		wheelRRtrans.Rotate(wheelFL.rpm/60*360*Time.deltaTime,0,0);
+		wheelFRtrans.Rotate(wheelFR.rpm/60*360*Time.deltaTime,0,0);
+		wheelRLtrans.Rotate(wheelRL.rpm/60*360*Time.deltaTime,0,0);
+		wheelRRtrans.Rotate(wheelRR.rpm/60*360*Time.deltaTime,0,0);
 		
 		wheelFLtrans.localEulerAngles = new Vector3(wheelFLtrans.localEulerAngles.x,(wheelFL.steerAngle - wheelFLtrans.localEulerAngles.z),wheelFLtrans.localEulerAngles.z);
 		wheelFRtrans.localEulerAngles = new Vector3(wheelFRtrans.localEulerAngles.x,(wheelFR.steerAngle - wheelFRtrans.localEulerAngles.z),wheelFRtrans.localEulerAngles.z);
