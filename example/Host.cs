@@ -9,10 +9,10 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class Host {
-	public List<GameObject> scene = new List<GameObject>();
 	public CarMovement car;
-	public SwipeRotation swipe;
-	public Menu menu;
+	List<GameObject> scene = new List<GameObject>();
+	SwipeRotation swipe;
+	Menu menu;
 	List<Touch> touches = new List<Touch>();
 	Vector2? click;
 	int frame;

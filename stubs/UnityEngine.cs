@@ -60,10 +60,6 @@ namespace UnityEngine {
 		public AudioSource audio { get { return gameObject.GetComponent<AudioSource>(); } }
 		public Renderer renderer { get { return gameObject.GetComponent<Renderer>(); } }
 
-		public void SendMessage(string methodName) {
-			gameObject.SendMessage(methodName);
-		}
-
 		public void SendMessage(string methodName, object value) {
 			gameObject.SendMessage(methodName, value);
 		}
@@ -355,7 +351,8 @@ namespace UnityEngine {
 	// Fetches at once: with WWW_ROOT, from that folder in place of the URL's scheme and host;
 	// without it, from the network. A failed fetch is logged and leaves text empty.
 	public class WWW {
-		public string url, text = "";
+		public string text = "";
+		string url;
 		byte[] bytes = new byte[0];
 
 		public WWW(string url) {

@@ -28,6 +28,10 @@ public class Jobs {
 		return Regex.Matches(text, Regex.Escape(part)).Count;
 	}
 
+	string Hold(int x, int rpm) {
+		return Run("rpm " + rpm, "touch Stationary " + x + " 100", "frames 1");
+	}
+
 	string Park(float timer) {
 		Run("level 1");
 		host.car.timer = timer;
@@ -50,22 +54,22 @@ public class Jobs {
 	[Fact]
 	public void BrakeTorqueByGearAndSpeed() {
 		Run("level 1");
-		Assert.Contains("brake=24 ", Run("rpm 100", "touch Stationary 900 100", "frames 1"));
-		Assert.Contains("brake=6 ", Run("rpm 0", "touch Stationary 900 100", "frames 1"));
+		Assert.Contains("brake=24 ", Hold(900, 100));
+		Assert.Contains("brake=6 ", Hold(900, 0));
 		Run("touch Began 1200 450", "frames 1");
-		Assert.Contains("brake=15 ", Run("rpm -50", "touch Stationary 900 100", "frames 1"));
-		Assert.Contains("brake=15 ", Run("rpm 100", "touch Stationary 900 100", "frames 1"));
-		Assert.Contains("brake=6 ", Run("rpm 0", "touch Stationary 900 100", "frames 1"));
+		Assert.Contains("brake=15 ", Hold(900, -50));
+		Assert.Contains("brake=15 ", Hold(900, 100));
+		Assert.Contains("brake=6 ", Hold(900, 0));
 	}
 
 	[Fact]
 	public void DriveCutsOutAtSpeedLimits() {
 		Run("level 1");
-		Assert.Contains("motor=12 ", Run("rpm 179", "touch Stationary 1200 100", "frames 1"));
-		Assert.Contains("motor=0 ", Run("rpm 186", "touch Stationary 1200 100", "frames 1"));
+		Assert.Contains("motor=12 ", Hold(1200, 179));
+		Assert.Contains("motor=0 ", Hold(1200, 186));
 		Run("touch Began 1200 450", "frames 1");
-		Assert.Contains("motor=-9 ", Run("rpm -93", "touch Stationary 1200 100", "frames 1"));
-		Assert.Contains("motor=0 ", Run("rpm -100", "touch Stationary 1200 100", "frames 1"));
+		Assert.Contains("motor=-9 ", Hold(1200, -93));
+		Assert.Contains("motor=0 ", Hold(1200, -100));
 	}
 
 	[Fact]
