@@ -136,7 +136,10 @@ public class CarMovement : MonoBehaviour {
 	}
 
 	void AdMobInterstitial()
-	{interstitial = new InterstitialAd("YOUR_INTERSTITIAL_AD_UNIT_ID");
+	{
+		if (interstitial != null)
+			interstitial.Destroy();
+		interstitial = new InterstitialAd("YOUR_INTERSTITIAL_AD_UNIT_ID");
 		AdRequest request=new AdRequest.Builder().Build();
 		interstitial.LoadAd(request);
 	}

@@ -37,6 +37,8 @@ public class Menu : MonoBehaviour {
     }
 
 	void AdMobBanner(){
+		if (bannerView != null)
+			bannerView.Destroy ();
 		bannerView = new BannerView ("ca-app-pub-XXXXXXXXXXXXXXXX/XXXXXXXXXX",AdSize.SmartBanner, AdPosition.Bottom);
 		AdRequest request = new AdRequest.Builder().Build ();
 		bannerView.LoadAd (request);
@@ -67,6 +69,8 @@ public class Menu : MonoBehaviour {
 
 		WWW www = new WWW("https://www.lorvanor.example/LandscapeAndroid2.json");
 		yield return www;
+		if (!string.IsNullOrEmpty(www.error))
+			yield break;
 
 		wwwReklam = Serializer.Deserialize<Reklam>(www);
 
@@ -83,7 +87,7 @@ public class Menu : MonoBehaviour {
 
 				WWW adimg = new WWW(wwwReklam.reklamlar[0].image);
 				yield return adimg;
-				isReady = true;
+				isReady = string.IsNullOrEmpty(adimg.error);
 				showOwnAd = true;
 
 				Texture2D sprites = adimg.texture;
@@ -105,7 +109,7 @@ public class Menu : MonoBehaviour {
 				WWW adimgSmall = new WWW(wwwReklam.reklamlar[0].image);
 				yield return adimgSmall;
 
-				isReady = true;
+				isReady = string.IsNullOrEmpty(adimg.error) && string.IsNullOrEmpty(adimgSmall.error);
 				showOwnAd = true;
 
 				Texture2D sprites = adimg.texture;
@@ -128,7 +132,7 @@ public class Menu : MonoBehaviour {
 					PlayerPrefs.SetInt(wwwReklam.playerprefs, 1);
 					WWW adimg = new WWW(wwwReklam.reklamlar[0].image);
 					yield return adimg;
-					isReady = true;
+					isReady = string.IsNullOrEmpty(adimg.error);
 					showOwnAd = true;
 					Texture2D sprites = adimg.texture;
 					Rect rec = new Rect(0, 0, sprites.width , sprites.height );
@@ -144,7 +148,7 @@ public class Menu : MonoBehaviour {
 					WWW adimgSmall = new WWW(wwwReklam.reklamlar[0].image);
 					yield return adimgSmall;
 
-					isReady = true;
+					isReady = string.IsNullOrEmpty(adimg.error) && string.IsNullOrEmpty(adimgSmall.error);
 					showOwnAd = true;
 
 					Texture2D sprites = adimg.texture;

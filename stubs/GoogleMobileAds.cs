@@ -26,6 +26,7 @@ namespace GoogleMobileAds.Api {
 		public void LoadAd(AdRequest request) { Debug.Log("Banner loaded"); }
 		public void Show() { Debug.Log("Banner shown at " + position); }
 		public void Hide() { Debug.Log("Banner hidden"); }
+		public void Destroy() { Debug.Log("Banner destroyed"); }
 	}
 
 	public class InterstitialAd {
@@ -44,6 +45,11 @@ namespace GoogleMobileAds.Api {
 			if (loaded)
 				Debug.Log("Interstitial shown");
 			loaded = false;
+		}
+
+		public void Destroy() {
+			loaded = false;
+			Debug.Log("Interstitial destroyed");
 		}
 	}
 }

@@ -349,9 +349,9 @@ namespace UnityEngine {
 	}
 
 	// Fetches at once: with WWW_ROOT, from that folder in place of the URL's scheme and host;
-	// without it, from the network. A failed fetch is logged and leaves text empty.
+	// without it, from the network. A failed fetch is logged, leaves text empty and sets error.
 	public class WWW {
-		public string text = "";
+		public string text = "", error;
 		string url;
 		byte[] bytes = new byte[0];
 
@@ -365,7 +365,8 @@ namespace UnityEngine {
 					bytes = new HttpClient().GetByteArrayAsync(url).Result;
 				text = Encoding.UTF8.GetString(bytes);
 			} catch (Exception e) {
-				Debug.Log("WWW " + url + ": " + e.Message);
+				error = e.Message;
+				Debug.Log("WWW " + url + ": " + error);
 			}
 		}
 

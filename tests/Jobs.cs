@@ -180,6 +180,7 @@ public class Jobs {
 		Assert.Equal(1, Count(Park(12) + Run("frames 3"), "Interstitial shown"));
 		Run("level 1");
 		Assert.Equal(1, Count(Run("click 1200 60", "frames 3"), "Interstitial shown"));
+		Assert.Contains("Banner destroyed", Run("level Menu"));
 	}
 
 	[Fact]
