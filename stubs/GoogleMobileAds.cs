@@ -47,9 +47,6 @@ namespace GoogleMobileAds.Api {
 			loaded = false;
 		}
 
-		public void Destroy() {
-			loaded = false;
-			Debug.Log("Interstitial destroyed");
-		}
+		public void Destroy() { Debug.Log("Interstitial destroyed"); }
 	}
 }
