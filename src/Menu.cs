@@ -100,7 +100,7 @@ public class Menu : MonoBehaviour {
 			}else {
 				// Integer Random.Range excludes the upper bound, so with quantity 4 randomAd is 0
 				// to 3.
-				randomAd = Mathf.RoundToInt(Random.Range(0, wwwReklam.quantity));
+				randomAd = Random.Range(0, wwwReklam.quantity);
 				WWW adimg = new WWW(wwwReklam.reklamlar[randomAd].image);
 				yield return adimg;
 
@@ -140,7 +140,7 @@ public class Menu : MonoBehaviour {
 					adImage.sprite = Sprite.Create(sprites, rec, new Vector2(0, 0), 0.01f);
 					adImageSmall.sprite = Sprite.Create(sprites, rec, new Vector2(0, 0), 0.01f);
 				}else {
-					randomAd = Mathf.RoundToInt(Random.Range(0, wwwReklam.quantity));
+					randomAd = Random.Range(0, wwwReklam.quantity);
 					WWW adimg = new WWW(wwwReklam.reklamlar[randomAd].image);
 					yield return adimg;
 
